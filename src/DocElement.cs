@@ -66,7 +66,8 @@ namespace dotnetdoc
         }
         /// <summary>
         /// Splits the merged signature on spaces and reads modifiers until the first token that
-        /// fixes the kind, then stops; later tokens are ignored.
+        /// fixes the kind, then stops; a method's or constructor's parameters are read from the text
+        /// after the first "(" of the whole signature.
         /// </summary>
         public void Parse()
         {
@@ -121,7 +122,7 @@ namespace dotnetdoc
                     DocElementType = Type.Constructor;
                     ReturnType = "N/A";
                     DocElementFullName = token.Substring(0, token.IndexOf('('));
-                    ParseParameters(token.Substring(token.IndexOf('(') + 1));
+                    ParseParameters(s.Substring(s.IndexOf('(') + 1));
                     break;
                 }
                 else
@@ -133,7 +134,7 @@ namespace dotnetdoc
 
                         DocElementType = Type.Method;
                         DocElementFullName = name.Substring(0, name.IndexOf('('));
-                        ParseParameters(name.Substring(name.IndexOf('(') + 1));
+                        ParseParameters(s.Substring(s.IndexOf('(') + 1));
                         break;
                     }
                     else
@@ -146,9 +147,21 @@ namespace dotnetdoc
             }
         }
 
+        /// <summary>
+        /// Reads the list up to its closing ")": per parameter the last word is the name and the
+        /// words before it, joined by one space, the type.
+        /// </summary>
         private void ParseParameters(string p)
         {
-
+            string[] parameters = p.Split(')')[0].Split(',');
+            foreach (var parameter in parameters)
+            {
+                string[] words = parameter.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0)
+                    continue;
+                ParameterNames.Add(words[words.Length - 1]);
+                ParameterTypes.Add(string.Join(" ", words, 0, words.Length - 1));
+            }
         }
     }
 }
