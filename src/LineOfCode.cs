@@ -25,8 +25,8 @@ namespace dotnetdoc
             position = 0;
         }
         /// <summary>
-        /// Returns the next run of letters, digits and underscores, e.g. "Foo" from "Foo.Bar",
-        /// leaving position after the stop character.
+        /// Returns the next run of letters, digits, underscores and dots, e.g. "Foo.Bar" from
+        /// "Foo.Bar {", leaving position after the stop character.
         /// </summary>
         public string NextNonToken()
         {
@@ -34,7 +34,7 @@ namespace dotnetdoc
             for (int i = position; i < Line.Length; i++)
             {
                 position = i + 1;
-                if (IsAlphaNumeric(Line[i]))
+                if (IsAlphaNumeric(Line[i]) || Line[i] == '.')
                 {
                     match += Line[i];
                 }
@@ -129,6 +129,12 @@ namespace dotnetdoc
                 position = i + 1;
                 if (!isString)
                 {
+                    // A "//" comment ends the line.
+                    if (Line[i] == '/' && i + 1 < Line.Length && Line[i + 1] == '/')
+                    {
+                        position = Line.Length;
+                        return match;
+                    }
                     if (IsAlphaNumeric(Line[i]))
                     {
                         match += Line[i];
@@ -164,11 +170,12 @@ namespace dotnetdoc
                 else
                 {
                     literal += Line[i];
-                    if (Line[i] == '\\')
+                    if (Line[i] == '\\' && i + 1 < Line.Length)
                     {
-                        // Skips the escaped character so an escaped quote does not end the
-                        // literal; the skipped character is not added to it.
+                        // Takes the escaped character along so an escaped quote does not end the
+                        // literal.
                         i++;
+                        literal += Line[i];
                     }
                     else if (Line[i] == '\"')
                     {

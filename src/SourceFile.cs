@@ -24,7 +24,8 @@ namespace dotnetdoc
             if (currentLine >= lines.Count)
                 return "";
             string temp = lines[currentLine].NextToken();
-            if (temp == "")
+            // A "//" comment ends the line.
+            if (temp == "" || temp == "//")
             {
                 currentLine++;
                 return NextToken();
@@ -252,6 +253,7 @@ namespace dotnetdoc
                         if (bracket < 0)
                         {
                             expectedToken = "structure";
+                            structure = new DocElement();
                             break;
                         }
                     }
