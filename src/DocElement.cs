@@ -100,6 +100,8 @@ namespace dotnetdoc
                     Extern = true;
                 else if (token == "readonly")
                     Readonly = true;
+                else if (token == "sealed")
+                    Sealed = true;
                 else if (token == "enum")
                 {
                     DocElementType = Type.Enum;

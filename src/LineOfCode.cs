@@ -26,7 +26,7 @@ namespace dotnetdoc
         }
         /// <summary>
         /// Returns the next run of letters, digits, underscores and dots, e.g. "Foo.Bar" from
-        /// "Foo.Bar {", leaving position after the stop character.
+        /// "Foo.Bar {", leaving position at the stop character for the next read.
         /// </summary>
         public string NextNonToken()
         {
@@ -42,6 +42,7 @@ namespace dotnetdoc
                 {
                     if (match != "")
                     {
+                        position = i;
                         return match;
                     }
 
@@ -82,10 +83,10 @@ namespace dotnetdoc
                         if (match == tokens[j])
                         {
                             // Requires a non-word character after a keyword so "classic" is not
-                            // read as "class".
+                            // read as "class"; punctuation such as "(" or "//" needs none.
                             if (i + 1 < temp.Length)
                             {
-                                if (!IsAlphaNumeric(temp[i + 1]))
+                                if (!IsAlphaNumeric(temp[i + 1]) || !IsAlphaNumeric(temp[i]))
                                 {
                                     return match;
                                 }

@@ -193,9 +193,11 @@ namespace dotnetdoc
                         expectedToken = "member";
                         bracket = 0;
                     }
+                    // A "}" read here closes the namespace, since member mode takes the type's own.
                     if (token == "}")
                     {
-
+                        expectedToken = "namespace";
+                        currentNamespace = new DocElement();
                         structure = new DocElement();
                         continue;
                     }

@@ -41,6 +41,11 @@ namespace dotnetdoc.Tests
             Assert.Empty(area.ParameterNames);
             Assert.Empty(area.ParameterTypes);
 
+            DocElement text = Parse("public sealed override string ToString()");
+            Assert.Equal("ToString", text.DocElementFullName);
+            Assert.Equal("string", text.ReturnType);
+            Assert.True(text.Sealed);
+
             DocElement sides = Parse("protected int sides = 3");
             Assert.Equal(DocElement.Type.Field, sides.DocElementType);
             Assert.Equal("sides", sides.DocElementFullName);

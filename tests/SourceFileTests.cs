@@ -27,11 +27,12 @@ namespace dotnetdoc.Tests
         void Draw(int x, int y);
     }
 }
+namespace Shapes.Round { class Ball { } }
 ");
             File.WriteAllText(Path.Combine(source, "flat", "Scale.cs"),
                 "namespace Shapes.Flat { public partial class Shape { public void Scale(double f) { } } }");
             File.WriteAllText(Path.Combine(source, "solid", "Cube.cs"),
-                "namespace Shapes.Solid { public sealed class Cube { } } // the class that ends it");
+                "namespace Shapes.Solid{ public sealed class Cube { } //the class that ends it\n}");
             File.WriteAllText(Path.Combine(source, "notes.txt"), "namespace Notes { class Note { } }");
             File.WriteAllText(Path.Combine(source, "Upper.CS"), "namespace Upper { class Loud { } }");
 
@@ -39,7 +40,7 @@ namespace dotnetdoc.Tests
             Assert.Equal(3, projectDirectory.GetSourceFileCount());
             List<DocElement> namespaces = projectDirectory.ParseCode();
 
-            Assert.Equal(2, namespaces.Count);
+            Assert.Equal(3, namespaces.Count);
             Assert.Equal("Shapes.Flat", namespaces[0].DocElementFullName);
             List<DocElement> types = namespaces[0].Members;
             Assert.Equal(3, types.Count);
@@ -65,10 +66,12 @@ namespace dotnetdoc.Tests
             Assert.Equal("Draw", types[2].Members[0].DocElementFullName);
             Assert.Equal("void", types[2].Members[0].ReturnType);
 
-            Assert.Equal("Shapes.Solid", namespaces[1].DocElementFullName);
-            Assert.Single(namespaces[1].Members);
-            Assert.Equal("Cube", namespaces[1].Members[0].DocElementFullName);
-            Assert.True(namespaces[1].Members[0].Sealed);
+            Assert.Equal("Shapes.Round", namespaces[1].DocElementFullName);
+            Assert.Equal("Ball", Assert.Single(namespaces[1].Members).DocElementFullName);
+            Assert.Equal("Shapes.Solid", namespaces[2].DocElementFullName);
+            Assert.Single(namespaces[2].Members);
+            Assert.Equal("Cube", namespaces[2].Members[0].DocElementFullName);
+            Assert.True(namespaces[2].Members[0].Sealed);
         }
 
         [Fact]
@@ -77,6 +80,7 @@ namespace dotnetdoc.Tests
             LineOfCode classic = new LineOfCode("classic class Foo");
             Assert.Equal("class", classic.NextToken());
             Assert.Equal("", classic.NextToken());
+            Assert.Equal("(", new LineOfCode("Go(int x)").NextToken());
 
             LineOfCode literal = new LineOfCode("\"say \\\"hi\\\"\";");
             Assert.Equal("\"say \\\"hi\\\"\"", literal.NextSingle());
