@@ -32,10 +32,10 @@ namespace dotnetdoc
         }
         public int GetSourceFileCount()
         {
-            return RetrurnSourceFilesCount(this);
+            return ReturnSourceFilesCount(this);
         }
 
-        private int RetrurnSourceFilesCount(ProjectDirectory projectDirectory)
+        private int ReturnSourceFilesCount(ProjectDirectory projectDirectory)
         {
             int realsize = 0;
             foreach (var file in projectDirectory.SourceFilesNames)
