@@ -109,12 +109,11 @@ namespace dotnetdoc
         }
         public bool IsAlphaNumeric(char ch)
         {
-            bool isalnum = false;
             if (ch >= 'a' && ch <= 'z') return true;
             if (ch >= 'A' && ch <= 'Z') return true;
             if (ch == '_') return true;
             if (ch >= '0' && ch <= '9') return true;
-            return isalnum;
+            return false;
         }
         /// <summary>
         /// Returns one identifier, one delimiter character or one whole string literal, so
